@@ -51,6 +51,7 @@ namespace Torrimex.Navsuite.ClientChannels
         {
             Common.UnitConversion.NauticalFormatProvider.Instance.Initialize();
             _ChannelUnitInfo = Common.UnitConversion.NauticalFormatProvider.Instance.GetUnitInfo(_MeasurementType);
+            _Observers = new ArrayList();
         }
 
         #endregion
@@ -165,6 +166,7 @@ namespace Torrimex.Navsuite.ClientChannels
 
         public ClientChannel(string channelID, string channelName, object currentValue, bool isAvailable, string measurementType, string textValue, string userChannelGroup, string displayTitle, bool hasMultyInstances, byte instanceID)
 		{
+            _Observers = new ArrayList();
             _HasMultyInstances = hasMultyInstances;
             _InstanceID = instanceID;
 
