@@ -52,8 +52,11 @@ namespace Torrimex.Navsuite.Tests
 		[Fact]
 		public void DisplayTitleOfTDsNamesTheGri()
 		{
-			Assert.Equal("TDs 9960", new ClientChannel("Nav.TDs", "TDs", new TDPair(9960), true, null, null, null, "TDs").DisplayTitle);
+			ClientChannel tds = new ClientChannel("Nav.TDs", "TDs", new TDPair(9960), true, null, null, null, "TDs");
+			Assert.Equal("TDs 9960", tds.DisplayTitle);
 			Assert.Equal(string.Empty, new ClientChannel("Nav.TDs", "TDs", null, true, null, null, null, "TDs").DisplayTitle);
+			tds.OnChannelChanged("Nav.TDs", null, null, false);
+			Assert.Equal(string.Empty, tds.DisplayTitle);
 		}
 
 		[Fact]

@@ -205,7 +205,7 @@ namespace Torrimex.Navsuite.ClientChannels
         /// <param name="isAvailable"></param>
         public void OnChannelChanged(string channelID, object currentValue, string textValue, bool isAvailable)
 		{
-            _CurrentValue = currentValue;
+            _CurrentValue = currentValue ?? "(null)";
 			_TextValue = textValue;
 			_IsAvailable = isAvailable;
 
