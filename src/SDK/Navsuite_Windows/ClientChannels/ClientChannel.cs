@@ -24,7 +24,7 @@ namespace Torrimex.Navsuite.ClientChannels
 		private string _TextValue;
 		private string _UserChannelGroup;
         private bool _HasMultyInstances = false;
-        private byte _InstanceID = (byte)0;
+        private byte _InstanceID = 0;
 
         [NonSerialized]
 		private ArrayList _Observers;
@@ -160,7 +160,7 @@ namespace Torrimex.Navsuite.ClientChannels
         #region Construction
 
         public ClientChannel(string channelID, string channelName, object currentValue, bool isAvailable, string measurementType, string textValue, string userChannelGroup, string displayTitle)
-            : this(channelID, channelName, currentValue, isAvailable, measurementType, textValue, userChannelGroup, displayTitle, false, (byte)0)
+            : this(channelID, channelName, currentValue, isAvailable, measurementType, textValue, userChannelGroup, displayTitle, false, 0)
         {
         }
 
