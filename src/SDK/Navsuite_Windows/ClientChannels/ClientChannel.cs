@@ -41,7 +41,7 @@ namespace Torrimex.Navsuite.ClientChannels
         #region Serialization methods
 
         [System.Runtime.Serialization.OnSerializing]
-        internal void HandleOnSerialized(System.Runtime.Serialization.StreamingContext context)
+        internal void HandleOnSerializing(System.Runtime.Serialization.StreamingContext context)
         {
             
         }
