@@ -49,8 +49,8 @@ namespace Torrimex.Navsuite.ClientChannels
         [System.Runtime.Serialization.OnDeserialized]
         internal void HandleOnDeserialized(System.Runtime.Serialization.StreamingContext context)
         {
-            Common.UnitConversion.NauticalFormatProvider.Instance.Initialize();
-            _ChannelUnitInfo = Common.UnitConversion.NauticalFormatProvider.Instance.GetUnitInfo(_MeasurementType);
+            NauticalFormatProvider.Instance.Initialize();
+            _ChannelUnitInfo = NauticalFormatProvider.Instance.GetUnitInfo(_MeasurementType);
             _Observers = new ArrayList();
         }
 
